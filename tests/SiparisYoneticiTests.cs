@@ -2,9 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.ServiceModel;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Transactions;
 using Xunit;
 
 // Starts the two built programs as the README does and reads what the service prints.
@@ -71,5 +73,21 @@ public class SiparisYoneticiTests
         Assert.Equal(2, Say(cikti, "TransactionCompleted Olayı tetiklendi"));
         Assert.Equal(2, Say(cikti, "Durum (Status) : Committed"));
         Assert.Single(cikti.Split('\n').Where(satir => satir.StartsWith("Yered belirleyici")).Distinct());
+    }
+
+    [Fact]
+    public void TransactionDisindakiCagriReddedilir()
+    {
+        string cikti = ServisIle(() =>
+        {
+            Siparis_Yonetim_ServisiClient istemci = new Siparis_Yonetim_ServisiClient("Siparis_Yonetim_Servisi");
+            FaultException hata = Assert.Throws<FaultException>(() => istemci.SepeteEkle(11));
+            Assert.Contains("Transaction gereklidir", hata.Message);
+
+            using (new TransactionScope())
+                Assert.True(new Siparis_Yonetim_ServisiClient("Siparis_Yonetim_Servisi").SepeteEkle(11));
+        });
+
+        Assert.Equal(1, Say(cikti, "SepeteUrunEkle metodu çağırıldı"));
     }
 }

@@ -1,12 +1,15 @@
 // Stand-in for WCF's transaction flow (MSDTC, WS-AtomicTransaction), which Mono lacks.
 // Client side: each call carries the LocalIdentifier of the caller's Transaction.Current as a header.
-// Service side: an operation whose OperationBehavior says TransactionScopeRequired runs inside a
-// TransactionScope over one service-side CommittableTransaction per flowed identifier. When an
+// Service side: a call without a flowed transaction to an operation whose TransactionFlow says
+// Mandatory is refused with a fault before it runs; an operation whose OperationBehavior says
+// TransactionScopeRequired runs inside a TransactionScope over one service-side
+// CommittableTransaction per flowed identifier. When an
 // operation with TransactionAutoComplete=true returns normally, that transaction is committed and
 // forgotten; an operation that throws rolls it back. Nothing is distributed: the service's
 // transaction does not join the client's, it only shares its identifier.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Configuration;
@@ -23,7 +26,7 @@ namespace TransactionFlow
         protected override object CreateBehavior() { return new TransactionFlowBehavior(); }
     }
 
-    public class TransactionFlowBehavior : IEndpointBehavior, IClientMessageInspector
+    public class TransactionFlowBehavior : IEndpointBehavior, IClientMessageInspector, IErrorHandler
     {
         const string HeaderName = "TransactionId", HeaderNamespace = "urn:transaction-flow-stub";
 
@@ -50,23 +53,37 @@ namespace TransactionFlow
 
         public void ApplyDispatchBehavior(ServiceEndpoint endpoint, EndpointDispatcher endpointDispatcher)
         {
+            endpointDispatcher.ChannelDispatcher.ErrorHandlers.Add(this);
             foreach (DispatchOperation operation in endpointDispatcher.DispatchRuntime.Operations)
             {
                 OperationDescription description = endpoint.Contract.Operations.Find(operation.Name);
                 operation.Invoker = new TransactionInvoker(operation.Invoker,
-                    description.Behaviors.Find<OperationBehaviorAttribute>());
+                    description.Behaviors.Find<OperationBehaviorAttribute>(), description.Behaviors.Find<TransactionFlowAttribute>());
             }
         }
+
+        // Mono sends its own text for a fault unless an error handler provides one; it cannot write
+        // a fault code without a name, so the refusal below names its code.
+        public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+        {
+            FaultException refusal = error as FaultException;
+            if (refusal != null)
+                fault = Message.CreateMessage(version, refusal.CreateMessageFault(), refusal.Action);
+        }
+
+        public bool HandleError(Exception error) { return false; }
 
         class TransactionInvoker : IOperationInvoker
         {
             readonly IOperationInvoker inner;
             readonly OperationBehaviorAttribute behavior;
+            readonly TransactionFlowAttribute flow;
 
-            public TransactionInvoker(IOperationInvoker inner, OperationBehaviorAttribute behavior)
+            public TransactionInvoker(IOperationInvoker inner, OperationBehaviorAttribute behavior, TransactionFlowAttribute flow)
             {
                 this.inner = inner;
                 this.behavior = behavior;
+                this.flow = flow;
             }
 
             public bool IsSynchronous { get { return true; } }
@@ -77,6 +94,10 @@ namespace TransactionFlow
             {
                 MessageHeaders headers = OperationContext.Current.IncomingMessageHeaders;
                 int index = headers.FindHeader(HeaderName, HeaderNamespace);
+                // Mono sends a fault only for a TargetInvocationException, as its InnerException.
+                if (index < 0 && flow != null && flow.Transactions == TransactionFlowOption.Mandatory)
+                    throw new TargetInvocationException(new FaultException(
+                        "Transaction gereklidir: bu operasyon TransactionFlowOption.Mandatory ile işaretlenmiştir", new FaultCode("Sender")));
                 if (index < 0 || behavior == null || !behavior.TransactionScopeRequired)
                     return inner.Invoke(instance, inputs, out outputs);
 
